@@ -18,8 +18,8 @@ public class UIContoller : MonoBehaviour
 	{
 		instnace = this;
 
-		// Tab 0 starts disabled, matching the state BtnTabLogic(0) sets.
-		btnTab [0].GetComponent<Button> ().enabled = false;
+		// Tab 1 starts disabled, matching the state BtnTabLogic(1) sets for the model mode the app starts in.
+		btnTab [1].GetComponent<Button> ().enabled = false;
 	}
 
 	// 버튼 로직
