@@ -34,9 +34,7 @@ namespace UnityEngine {
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        /// <summary>
-        /// The new object belongs to the scene being built.
-        /// </summary>
+        // The new object belongs to the scene being built.
         public GameObject(string name) {
             this.name = name;
             transform = AddComponent<Transform>();
@@ -51,9 +49,7 @@ namespace UnityEngine {
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        /// <summary>
-        /// This object and all below it; without includeInactive, inactive objects are skipped.
-        /// </summary>
+        // This object and all below it; without includeInactive, inactive objects are skipped.
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
             if (!includeInactive && !activeInHierarchy) {
                 return new T[0];
@@ -88,9 +84,7 @@ namespace UnityEngine {
             parent.children.Add(this);
         }
 
-        /// <summary>
-        /// Direct children only; null when none has the name.
-        /// </summary>
+        // Direct children only; null when none has the name.
         public Transform FindChild(string name) => children.Find(child => child.name == name);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -103,9 +97,7 @@ namespace UnityEngine {
     public class MonoBehaviour : Behaviour {
         internal bool awoken, started;
 
-        /// <summary>
-        /// Fires once the delay has passed, also on an inactive object.
-        /// </summary>
+        // Fires once the delay has passed, also on an inactive object.
         public void Invoke(string methodName, float time) {
             Engine.After(time, () => Engine.Call(this, methodName));
         }
@@ -129,15 +121,11 @@ namespace UnityEngine {
     }
 
     public class Collider : Behaviour {
-        /// <summary>
-        /// The box around the object's position.
-        /// </summary>
+        // The box around the object's position.
         public Vector3 size = new Vector3(1, 1, 1);
     }
 
-    /// <summary>
-    /// Keeps the triggers it was given, in order; no state machine.
-    /// </summary>
+    // Keeps the triggers it was given, in order; no state machine.
     public class Animator : Behaviour {
         public readonly List<string> triggers = new List<string>();
 
@@ -154,11 +142,9 @@ namespace UnityEngine {
         public Transform transform;
     }
 
-    /// <summary>
-    /// Looks along +z; one screen unit is one world unit.
-    /// </summary>
+    // Looks along +z; one screen unit is one world unit.
     public class Camera : Behaviour {
-        public static Camera main => Engine.objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<Camera>()).FirstOrDefault(camera => camera != null);
+        public static Camera main => Engine.objects.Select(go => go.GetComponent<Camera>()).First(camera => camera != null);
 
         public Ray ScreenPointToRay(Vector3 position) {
             return new Ray { origin = new Vector3(position.x, position.y, transform.position.z) };
@@ -166,9 +152,7 @@ namespace UnityEngine {
     }
 
     public static class Physics {
-        /// <summary>
-        /// The nearest enabled collider of an active object in front of the ray's origin.
-        /// </summary>
+        // The nearest enabled collider of an active object in front of the ray's origin.
         public static bool Raycast(Ray ray, out RaycastHit hit) {
             hit = new RaycastHit();
             float nearest = float.MaxValue;
@@ -198,9 +182,7 @@ namespace UnityEngine {
         public Vector3 position;
     }
 
-    /// <summary>
-    /// What the host feeds for one frame; cleared after that frame.
-    /// </summary>
+    // What the host feeds for one frame; cleared after that frame.
     public static class Input {
         public static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         public static readonly List<Touch> touches = new List<Touch>();
@@ -224,9 +206,7 @@ namespace UnityEngine {
     }
 
     public static class Application {
-        /// <summary>
-        /// Set by Quit, for the host to end.
-        /// </summary>
+        // Set by Quit, for the host to end.
         public static bool isQuitting;
 
         public static void Quit() {
@@ -234,11 +214,8 @@ namespace UnityEngine {
         }
     }
 
-    /// <summary>
-    /// Runs the frames: Awake when an object is first active, Start before a behaviour's first
-    /// Update, the clicked button, Update, then the invokes and coroutines that are due, and at the
-    /// end a scene load that was asked for.
-    /// </summary>
+    // Runs the frames: Awake when an object is first active, Start before a behaviour's first Update,
+    // the clicked button, Update, the invokes and coroutines that are due, then a scene load asked for.
     public static class Engine {
         public static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
@@ -313,19 +290,15 @@ namespace UnityEngine.SceneManagement {
     }
 
     public static class SceneManager {
-        /// <summary>
-        /// The build list, in build order: each scene's name and the code that creates its objects,
-        /// registered by the host.
-        /// </summary>
+        // The build list, in build order: each scene's name and the code that creates its objects,
+        // registered by the host.
         public static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static int? pending;
         internal static int active;
 
         public static Scene GetActiveScene() => new Scene { name = scenes[active].name, buildIndex = active };
 
-        /// <summary>
-        /// Takes effect at the end of the frame.
-        /// </summary>
+        // Takes effect at the end of the frame.
         public static void LoadScene(string sceneName) {
             LoadScene(scenes.FindIndex(scene => scene.name == sceneName));
         }
