@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,11 +13,15 @@ public class JobTests {
     static readonly string[] WholeTutorial = {
         "click BtnTutorial", "tap powderBtn", "tap powderBtn", "tap NobBtn", "tap NobBtn", "tap gateBtn", "tap gateBtn", "wait 1.1"
     };
+    static readonly StringWriter Log = new StringWriter();
+
+    static JobTests() => Console.SetOut(Log);
 
     // A fresh load of the scene, with Constant's flags as at launch, then the typed lines.
     static void Load(int scene, params string[] lines) {
         Constant.APP_MODE = Constant.MODE_MODEL;
         Constant.FLAG_MACHINE = Constant.FLAG_TUTORIAL = false;
+        Log.GetStringBuilder().Clear();
         Program.Load(scene);
         Do(lines);
     }
@@ -31,7 +36,7 @@ public class JobTests {
 
     static string Label => Find("BtnText").GetComponent<Text>().text;
 
-    static string LastTrigger => Find("Machine").GetComponent<Animator>().triggers.FindLast(_ => true);
+    static List<string> Triggers => Find("Machine").GetComponent<Animator>().triggers;
 
     // Whether any renderer or collider of the object or below it, inactive ones too, is on.
     static bool Shown(string name) {
@@ -39,19 +44,11 @@ public class JobTests {
         return go.GetComponentsInChildren<Renderer>(true).Any(r => r.enabled) || go.GetComponentsInChildren<Collider>(true).Any(c => c.enabled);
     }
 
-    static string Log(Action act) {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        act();
-        Console.SetOut(console);
-        return log.ToString();
-    }
-
     [Fact]
     public void AboutStartsTheLoadingScreenOrQuits() {
         foreach (string start in new[] { "key Return", "key KeypadEnter", "click BtnStart" }) {
-            Assert.Contains("Starttt", Log(() => Load(0, start)));
+            Load(0, start);
+            Assert.Contains("Starttt", Log.ToString());
             Assert.Equal("Vuforia-2-Loading", SceneManager.GetActiveScene().name);
         }
         Load(0, "key Escape");
@@ -69,15 +66,16 @@ public class JobTests {
 
     [Fact]
     public void ARSceneStartLogsTheModelsChild() {
-        Assert.Contains("ADD_xUntagged", Log(() => Load(2, "wait 0.02")));
+        Load(2, "wait 0.02");
+        Assert.Contains("ADD_xUntagged", Log.ToString());
     }
 
     [Fact]
     public void OpenModelToggles() {
         Load(2, "click BtnOpen");
-        Assert.Equal(("MachineOpen", "Close Model", false), (LastTrigger, Label, Clickable("BtnTutorial")));
+        Assert.Equal(("MachineOpen", "Close Model", false), (Triggers[^1], Label, Clickable("BtnTutorial")));
         Do("click BtnOpen");
-        Assert.Equal(("MachineClose", "Open Model", true), (LastTrigger, Label, Clickable("BtnTutorial")));
+        Assert.Equal(("MachineClose", "Open Model", true), (Triggers[^1], Label, Clickable("BtnTutorial")));
     }
 
     [Fact]
@@ -90,23 +88,12 @@ public class JobTests {
 
     [Fact]
     public void TutorialStepsThroughThePartsInTurnThenShowsThePopup() {
-        Load(2, "click BtnTutorial", "tap NobBtn", "tap gateBtn");
-        Assert.Null(LastTrigger);
-        string[][] steps = {
-            new[] { "powderBtn", "arrow1", "MachineDPOpen", "MachineDPClose", "arrow2" },
-            new[] { "NobBtn", "arrow2", "MachineNobOpen", "MachineNobClose", "arrow3" },
-            new[] { "gateBtn", "arrow3", "MachineGateOpen", "MachineGateClose", "BtnTutorial" },
-        };
-        foreach (string[] step in steps) {
-            Do("tap " + step[0]);
-            Assert.Equal(step[2], LastTrigger);
-            Do("tap " + step[1]);
-            Assert.Equal(step[3], LastTrigger);
-            Assert.True(!Active(step[1]) && Active(step[4]) != (step[4] == "BtnTutorial"));
-        }
-        Assert.False(Active("BtnOpen"));
-        Do("wait 0.9");
-        Assert.False(Active("Popup"));
+        Load(2, "click BtnTutorial", "tap NobBtn", "tap gateBtn", "tap powderBtn", "tap arrow1", "tap NobBtn", "tap arrow2", "tap gateBtn");
+        Assert.Equal(new[] { "MachineDPOpen", "MachineDPClose", "MachineNobOpen", "MachineNobClose", "MachineGateOpen" }, Triggers);
+        Assert.True(!Active("arrow1") && !Active("arrow2") && Active("arrow3") && Active("BtnOpen"));
+        Do("tap arrow3", "wait 0.9");
+        Assert.Equal("MachineGateClose", Triggers[^1]);
+        Assert.False(Active("arrow3") || Active("BtnTutorial") || Active("BtnOpen") || Active("Popup"));
         Do("wait 0.2");
         Assert.True(Active("Popup"));
     }
@@ -116,7 +103,7 @@ public class JobTests {
         Load(2, WholeTutorial);
         Do("click BtnYes", "tap powderBtn");
         Assert.True(!Active("Popup") && Active("arrow1") && Active("BtnOpen") && Clickable("BtnTutorial"));
-        Assert.Equal("MachineDPOpen", LastTrigger);
+        Assert.Equal("MachineDPOpen", Triggers[^1]);
     }
 
     [Fact]
@@ -124,13 +111,21 @@ public class JobTests {
         Load(2, WholeTutorial);
         Do("click BtnNo", "tap powderBtn");
         Assert.True(!Active("Popup") && !Active("arrow1") && Clickable("BtnTutorial") && Clickable("BtnOpen"));
-        Assert.Equal("MachineGateClose", LastTrigger);
+        Assert.Equal("MachineGateClose", Triggers[^1]);
+    }
+
+    [Fact]
+    public void ARSceneStartsWithOnlyTheVideoTabClickable() {
+        Load(2, "click TabModel");
+        Assert.True(Clickable("TabVideo") && !Clickable("TabModel") && Shown("Video1"));
+        Do("click TabVideo");
+        Assert.Equal(Constant.MODE_VIDEO, Constant.APP_MODE);
     }
 
     [Fact]
     public void VideoTabResetsAndHidesTheModel() {
         Load(2, "click BtnOpen", "click BtnTutorial", "click TabVideo");
-        Assert.Equal(("ResetModel", "Open Model", false, true), (LastTrigger, Label, Clickable("TabVideo"), Clickable("TabModel")));
+        Assert.Equal(("ResetModel", "Open Model", false, true), (Triggers[^1], Label, Clickable("TabVideo"), Clickable("TabModel")));
         Assert.False(Constant.FLAG_MACHINE || Constant.FLAG_TUTORIAL || Active("arrow1") || Active("BtnTutorial") || Active("BtnOpen"));
         Assert.False(Shown("Machine"));
         Assert.False(Physics.Raycast(Camera.main.ScreenPointToRay(Find("powderBtn").transform.position), out _));
@@ -150,22 +145,20 @@ public class JobTests {
     [Fact]
     public void ArrowsMoveThereAndBackAgainAndAgain() {
         Load(2, "click BtnTutorial");
-        MovesThereAndBack("arrow1", position => position.y, position => position.x, 3);
+        MovesThereAndBack("arrow1", new Vector3(-10, 10, -1));
         Do("tap powderBtn", "tap powderBtn", "tap NobBtn", "tap NobBtn");
-        MovesThereAndBack("arrow3", position => position.x, position => position.y, 13);
+        MovesThereAndBack("arrow3", new Vector3(20, 0, -1));
     }
 
-    // Over 3 s: 7 along the axis and back every 1.4 s, still across it.
-    static void MovesThereAndBack(string arrow, Func<Vector3, float> along, Func<Vector3, float> across, float start) {
-        int tops = 0;
-        float lowest = float.MaxValue, still = across(Find(arrow).transform.position);
+    // Over 3 s from its start: exactly at the far end after 0.7 s, back after 1.4 s, and again.
+    static void MovesThereAndBack(string arrow, Vector3 far) {
+        Vector3 start = Find(arrow).transform.position;
+        string ends = "";
         for (int frame = 0; frame < 150; frame++) {
             Do("wait 0.02");
             Vector3 position = Find(arrow).transform.position;
-            Assert.Equal(still, across(position));
-            tops += along(position) == start + 7 ? 1 : 0;
-            lowest = Math.Min(lowest, along(position));
+            ends += position.Equals(start) ? "S" : position.Equals(far) ? "F" : "";
         }
-        Assert.Equal((2, start), (tops, lowest));
+        Assert.Equal("SFSFS", ends);
     }
 }
