@@ -61,7 +61,7 @@ namespace UnityEngine {
 
         public void SetActive(bool value) {
             activeSelf = value;
-            if (value && !Engine.loading) {
+            if (value) {
                 Engine.Wake(this);
             }
         }
@@ -120,9 +120,8 @@ namespace UnityEngine {
     public class Renderer : Behaviour {
     }
 
+    // A box of one unit around its object's position.
     public class Collider : Behaviour {
-        // The box around the object's position.
-        public Vector3 size = new Vector3(1, 1, 1);
     }
 
     // Keeps the triggers it was given, in order; no state machine.
@@ -161,10 +160,9 @@ namespace UnityEngine {
                 if (collider == null || !collider.enabled || !go.activeInHierarchy) {
                     continue;
                 }
-                Vector3 p = go.transform.position, size = collider.size;
-                float distance = p.z - size.z / 2 - ray.origin.z;
-                if (Math.Abs(ray.origin.x - p.x) <= size.x / 2 && Math.Abs(ray.origin.y - p.y) <= size.y / 2
-                    && distance + size.z >= 0 && distance < nearest) {
+                Vector3 p = go.transform.position;
+                float distance = p.z - 0.5f - ray.origin.z;
+                if (Math.Abs(ray.origin.x - p.x) <= 0.5f && Math.Abs(ray.origin.y - p.y) <= 0.5f && distance >= -1 && distance < nearest) {
                     nearest = distance;
                     hit.transform = go.transform;
                 }
@@ -219,7 +217,6 @@ namespace UnityEngine {
     public static class Engine {
         public static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
-        internal static bool loading;
 
         public static void Frame(float deltaTime) {
             Time.time += deltaTime;
@@ -256,9 +253,7 @@ namespace UnityEngine {
             objects.Clear();
             timers.Clear();
             SceneManager.active = scene;
-            loading = true;
             SceneManager.scenes[scene].build();
-            loading = false;
             objects.ToList().ForEach(Wake);
         }
 
