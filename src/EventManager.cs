@@ -19,14 +19,14 @@ public class EventManager : MonoBehaviour {
             temp.GetComponent<UnityEngine.UI.Button>().enabled = false;
             TouchManager.instance.AnimModelOpen(true);
 
-            UIContoller.instnace.BtnTextChange("Close Model");
+            UIContoller.instance.BtnTextChange("Close Model");
         }
         else {
             Constant.FLAG_MACHINE = false;
             temp.GetComponent<UnityEngine.UI.Button>().enabled = true;
             TouchManager.instance.AnimModelOpen(false);
 
-            UIContoller.instnace.BtnTextChange("Open Model");
+            UIContoller.instance.BtnTextChange("Open Model");
         }
     }
 
@@ -52,17 +52,17 @@ public class EventManager : MonoBehaviour {
     /// </summary>
     public void BtnYes() {
         TouchManager.instance.RestTutorial();
-        UIContoller.instnace.UIPopupHide();
+        UIContoller.instance.UIPopupHide();
 
-        UIContoller.instnace.UIBtnLogicWithCondition(true);
+        UIContoller.instance.UIBtnLogicWithCondition(true);
     }
 
     public void BtnNo() {
         Constant.FLAG_TUTORIAL = false;
         TouchManager.instance.InitTutorial(false);
 
-        UIContoller.instnace.UIBtnLogic(true);
-        UIContoller.instnace.UIPopupHide();
+        UIContoller.instance.UIBtnLogic(true);
+        UIContoller.instance.UIPopupHide();
     }
     #endregion
 
@@ -73,8 +73,8 @@ public class EventManager : MonoBehaviour {
     /// </summary>
     public void BtnModeVideo() {
         Constant.APP_MODE = Constant.MODE_VIDEO;
-        UIContoller.instnace.BtnTextChange("Open Model");
-        UIContoller.instnace.BtnTabLogic(Constant.MODE_VIDEO);
+        UIContoller.instance.BtnTextChange("Open Model");
+        UIContoller.instance.BtnTabLogic(Constant.MODE_VIDEO);
 
         TouchManager.instance.ResetAnim();
 
@@ -86,7 +86,7 @@ public class EventManager : MonoBehaviour {
     /// </summary>
     public void BtnModeModel() {
         Constant.APP_MODE = Constant.MODE_MODEL;
-        UIContoller.instnace.BtnTabLogic(Constant.MODE_MODEL);
+        UIContoller.instance.BtnTabLogic(Constant.MODE_MODEL);
 
         AppManager.instance.HideVideo();
     }

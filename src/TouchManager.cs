@@ -197,10 +197,10 @@ public class TouchManager : MonoBehaviour
 
 		case 2:
 			tempArrow[2].SetActive (false);						
-			UIContoller.instnace.UIBtnLogic (false);
+			UIContoller.instance.UIBtnLogic (false);
 			// The popup appears one second after the last part closes; the name passed to Invoke
 			// must match the method name exactly.
-			UIContoller.instnace.Invoke ("UIPopupShow", 1f);
+			UIContoller.instance.Invoke ("UIPopupShow", 1f);
 			INDEX = 3;
 			break;
 

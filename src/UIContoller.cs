@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class UIContoller : MonoBehaviour 
 {
 	
-	public static UIContoller instnace;
+	public static UIContoller instance;
 
 	public GameObject[] tempBtn;
 	public GameObject tempPopup;
@@ -16,7 +16,7 @@ public class UIContoller : MonoBehaviour
 
 	void Awake()
 	{
-		instnace = this;
+		instance = this;
 
 		// Tab 1 starts disabled, matching the state BtnTabLogic(1) sets for the model mode the app starts in.
 		btnTab [1].GetComponent<Button> ().enabled = false;
