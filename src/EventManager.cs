@@ -51,7 +51,7 @@ public class EventManager : MonoBehaviour {
     /// Yes restarts the tutorial and leaves FLAG_TUTORIAL set. No clears it and ends the tutorial.
     /// </summary>
     public void BtnYes() {
-        TouchManager.instance.RestTutorial();
+        TouchManager.instance.ResetTutorial();
         UIContoller.instance.UIPopupHide();
 
         UIContoller.instance.UIBtnLogicWithCondition(true);

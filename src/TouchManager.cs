@@ -36,12 +36,12 @@ public class TouchManager : MonoBehaviour
 			// 손가락을 땔때
 			if (Input.GetTouch ( 0).phase == TouchPhase.Ended) 
 			{
-				DetectRayCaste (Input.GetTouch (0).position);
+				DetectRaycast (Input.GetTouch (0).position);
 			}
 		}
 	}
 
-	void DetectRayCaste (Vector3 pos)
+	void DetectRaycast (Vector3 pos)
 	{
 		RaycastHit hit = new RaycastHit ();
 
@@ -213,7 +213,7 @@ public class TouchManager : MonoBehaviour
 	/// Shows arrow 0 again but leaves FLAG_TUTO unchanged, so a part left open stays counted as
 	/// open.
 	/// </summary>
-	public void RestTutorial()
+	public void ResetTutorial()
 	{
 		INDEX = 0;
 		tempArrow[INDEX].SetActive (true);
