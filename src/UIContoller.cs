@@ -69,7 +69,7 @@ public class UIContoller : MonoBehaviour
 	/// </summary>
 	public void BtnTabLogic(int tab)
 	{
-		if (tab == 0) 
+		if (tab == Constant.MODE_VIDEO) 
 		{
 			btnTab [0].GetComponent<Button> ().enabled = false;
 			btnTab [1].GetComponent<Button> ().enabled = true;
