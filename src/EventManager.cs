@@ -1,9 +1,6 @@
 using UnityEngine;
 
 public class EventManager : MonoBehaviour {
-    public EventManager() {
-    }
-
     // Start is called before the first frame update
     void Start() {
     }

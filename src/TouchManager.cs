@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// TouchManager
 public class TouchManager : MonoBehaviour 
 {
 
